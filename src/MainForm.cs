@@ -64,13 +64,13 @@ namespace CSharpDemo
             if ((t & 0x04) > 0)
             { }//打印头处于脱机状态
             // Either bit 5 or bit 6 set adds the paper-out line, e.g. u = 0x20.
-            if ((u & 0x60) > 0)
+            if (u > 0 && (u & 0x60) > 0)
             {
                 str += "纸尽\n";
             }
             // This check is independent of the one above, so 0x6C adds both lines. A negative
-            // failure result also has these bits set, e.g. -1 adds both.
-            if ((u & 0x0C) > 0)
+            // result is a failed query, not a reading, and adds neither.
+            if (u > 0 && (u & 0x0C) > 0)
             {
                 str += "纸将尽\n";
             }
@@ -84,6 +84,7 @@ namespace CSharpDemo
         {
             string str = "123\n123\n123\n123\n123\n123\n123\n123\n123\n123\n123\n123\n123\n123\n123\n123\n123\n123\n123\n123\n123\n123\n123\n123\n123\n123\n123\n123\n123\n123\n123\n123\n123\n123\n123\n123\n";
             System.Text.StringBuilder strg = new System.Text.StringBuilder(str);//类型转换
+            YkPosControl.PrintStr(strg);
             YkPosControl.CutPaper();
         }
 

@@ -17,12 +17,24 @@ namespace CSharpDemo
         /// <returns>成功返回1，失败返回负值</returns>
         public static int OpenDevice()
         {
-            return YkPosDll.OpenDevice();
+            int retval;
+            retval = YkPosDll.OpenDevice();
+            if (retval == 1)
+            {
+                bIsOpen = true;
+            }
+            return retval;
         }
 
         public static int CloseDevice()
         {
-            return YkPosDll.CloseDevice();
+            int retval;
+            retval = YkPosDll.CloseDevice();
+            if (retval == 1)
+            {
+                bIsOpen = false;
+            }
+            return retval;
         }
 
         public static int InitPrinter()

@@ -140,10 +140,11 @@ int YkPrintRasterBmp(const char *path)
 /* ESC 3 24, then per band of 24 rows ESC * m nL nH and 3 bytes a column, LF; at the end ESC 2. */
 int YkPrintBitmap(const char *path, int m)
 {
-    int w, h, x, k, y, ret;
+    int w, h, xb, x, k, y, ret;
     unsigned char *r = fd >= 0 ? load_bmp(path, &w, &h) : NULL, *band;
     if (!r)
         return -1;
+    xb = (w + 7) / 8;
     band = malloc((size_t)w * 3 + 6);
     ret = send_bytes("\x1b\x33\x18", 3);
     for (y = 0; ret > 0 && y < h; y += 24)
@@ -152,7 +153,7 @@ int YkPrintBitmap(const char *path, int m)
         memset(band + 5, 0, (size_t)w * 3);
         for (x = 0; x < w; x++)
             for (k = 0; k < 24 && y + k < h; k++)
-                if (r[(y + k) * ((w + 7) / 8) + x / 8] & 0x80 >> (x % 8))
+                if (r[(y + k) * xb + x / 8] & 0x80 >> (x % 8))
                     band[5 + x * 3 + k / 8] |= 0x80 >> (k % 8);
         band[5 + w * 3] = '\n';
         ret = send_bytes(band, (size_t)w * 3 + 6);
